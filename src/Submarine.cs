@@ -36,7 +36,7 @@ public class Submarine : MonoBehaviour {
 
     private void Awake() {
 
-        transform.position = new Vector3(0, -_underWaterY, 35f);
+        transform.position = new Vector3(0, _underWaterY, 35f);
     }
 
     // Use this for initialization
