@@ -7,10 +7,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scene
 {
-    public const int AimLayer = 8;
+    private const int AimLayer = 8;
     public static Text TimerText, ScoreText;
 
-    public static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
+    private static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
     {
         var made = new GameObject(name);
         made.transform.parent = parent;

@@ -176,7 +176,8 @@ public class GameTests : IDisposable
         Assert.Equal(50, nazi.transform.position.z, 0);
         Assert.Equal(1, Count("EnemyBullet(Clone)"));
         var enemyBullet = All<Bullet>().Single(b => !b.IsPlayerBullet());
-        Assert.True(enemyBullet.transform.forward.z < -0.9f);
+        while (enemyBullet != null) Run(1 / 60f);
+        Assert.True(Object.FindObjectOfType<PlayerController>().IsRespawning());
 
         while (nazi.transform.position.z >= 8) Run(1 / 60f);
         Assert.InRange(nazi.transform.localEulerAngles.y, -20, 20);
@@ -231,7 +232,8 @@ public class GameTests : IDisposable
         var player = Object.FindObjectOfType<PlayerController>();
         while (Count("HitlerMissile(Clone)") == 0) Run(1 / 60f);
         var missile = Object.FindObjectOfType<HitlerMissile>();
-        Run(0.1f);
+        Run(0.3f);
+        player.transform.position = new Vector3(8, 0, 0);
         float Off() => Vector3.Cross(missile.transform.forward, (player.transform.position - missile.transform.position).normalized).magnitude;
         float before = Off();
         Run(0.3f);
