@@ -117,10 +117,12 @@ public class WaveMachine : MonoBehaviour {
         BuildNewWave(waveToReset);
         
         // Getting childobjects wave and build new wave for them to.
+        // The lookup also returns the wave's own component, which is built above.
         var childObjects = waveToReset.GetComponentsInChildren<VectorGridForce>();
         for(int i = 0; i < childObjects.Length; i++)
         {
-            BuildNewWave(childObjects[i].gameObject);
+            if (childObjects[i].gameObject != waveToReset)
+                BuildNewWave(childObjects[i].gameObject);
         }
     }
 

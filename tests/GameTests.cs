@@ -136,6 +136,14 @@ public class GameTests : IDisposable
         Run(21);
         Assert.All(firstSpawned, r => Assert.True(r == null));
         Assert.Contains(All<Ramp>(), r => r.name.StartsWith("Island"));
+
+        // The wave itself is rebuilt once per reset: never two wave ramps on one spot.
+        for (int i = 0; i < 30; i++)
+        {
+            var before = All<Ramp>();
+            Object.FindObjectOfType<WaveMachine>().ResetWave(wave);
+            Assert.InRange(All<Ramp>().Except(before).Count(r => r.transform.position.Equals(wave.transform.position - Vector3.forward * 10)), 0, 1);
+        }
     }
 
     [Fact]
