@@ -41,17 +41,17 @@ public class Hitler : MonoBehaviour
 
         // Rise distance is |-70 - -5| = 65 units, scaled by the curve value so a curve going 0 to
         // 1 lands at -5.
-        float rolldDistance = Mathf.Abs(_underWaterY - _risenY);
+        float riseDistance = Mathf.Abs(_underWaterY - _risenY);
         float countdown = 0;
-        float speed = 4;
+        float riseTime = 4;
 
-        while (countdown < speed) 
+        while (countdown < riseTime) 
         {
             countdown += Time.deltaTime;
 
-            float SmoothedMovement = _animationCurve.Evaluate(countdown / speed);
+            float smoothedMovement = _animationCurve.Evaluate(countdown / riseTime);
 
-            transform.SetY(SmoothedMovement * rolldDistance + _underWaterY);
+            transform.SetY(smoothedMovement * riseDistance + _underWaterY);
 
             yield return new WaitForEndOfFrame();
         }
@@ -70,8 +70,8 @@ public class Hitler : MonoBehaviour
     private IEnumerator VerticalBob()
     {
         float offset = 1.5f;
-        int multiplyer = -1;
-        float verticalBobRate = 1.5f;
+        int multiplier = -1;
+        float verticalBobTime = 1.5f;
         float countdown = 0;
 
         while (true)
@@ -79,19 +79,19 @@ public class Hitler : MonoBehaviour
             countdown = 0;
             // Each half-cycle starts from wherever the previous one ended, so with a 0-to-1 curve
             // it alternates 1.5 units down then 1.5 up.
-            float normalizedY = transform.position.y;
+            float startY = transform.position.y;
 
-            while (countdown < verticalBobRate)
+            while (countdown < verticalBobTime)
             {
                 countdown += Time.deltaTime;
 
-                float SmoothedMovement = _animationCurve.Evaluate(countdown / verticalBobRate);
+                float smoothedMovement = _animationCurve.Evaluate(countdown / verticalBobTime);
 
-                transform.SetY(SmoothedMovement * (offset * multiplyer) + normalizedY);
+                transform.SetY(smoothedMovement * (offset * multiplier) + startY);
 
                 yield return new WaitForEndOfFrame();
             }
-            multiplyer *= -1;
+            multiplier *= -1;
         }
         
     }
@@ -120,7 +120,7 @@ public class Hitler : MonoBehaviour
             float openDuration = 1f;
             // Sweep: turn to ±45°, open, fire while swinging to the opposite side over 5 s, close,
             // return to 0, wait 4 s, then mirror.
-            float rotationAngles = 45 * direction;
+            float rotationAngle = 45 * direction;
 
             float countdown = 0;
 
@@ -128,7 +128,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(0, rotationAngles, countdown / openDuration));
+                transform.setRotationY(Mathf.Lerp(0, rotationAngle, countdown / openDuration));
 
                 yield return new WaitForEndOfFrame();
             }
@@ -147,7 +147,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(rotationAngles, rotationAngles * -1, countdown / holdDuration));
+                transform.setRotationY(Mathf.Lerp(rotationAngle, rotationAngle * -1, countdown / holdDuration));
 
                 yield return new WaitForEndOfFrame();
             }
@@ -163,7 +163,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(rotationAngles * -1, 0, countdown / openDuration));
+                transform.setRotationY(Mathf.Lerp(rotationAngle * -1, 0, countdown / openDuration));
 
                 yield return new WaitForEndOfFrame();
             }
