@@ -131,14 +131,14 @@ public class Submarine : MonoBehaviour {
         // range starting from _underWaterY.
         float distance = Mathf.Abs(_underWaterY - _risenY);
 
-        float _timeElapsed = 0;
-        float _risingTime = 4;
+        float timeElapsed = 0;
+        float risingTime = 4;
 
-        while (_timeElapsed < _risingTime) {
+        while (timeElapsed < risingTime) {
 
-            _timeElapsed += Time.deltaTime;
+            timeElapsed += Time.deltaTime;
 
-            transform.SetY(_animationCurve.Evaluate(_timeElapsed / _risingTime) * distance + _underWaterY);
+            transform.SetY(_animationCurve.Evaluate(timeElapsed / risingTime) * distance + _underWaterY);
             yield return new WaitForEndOfFrame();
         }
 
@@ -156,28 +156,27 @@ public class Submarine : MonoBehaviour {
         // direction reversed every leg. With a curve ending at 1, this swings between the start
         // height and 1.5 below it.
         float distance = 1.5f;
-        int multiplyer = -1;
+        int multiplier = -1;
 
 
-        float _timeElapsed = 1.5f;
-        float _risingTime = _timeElapsed;
+        float legTime = 1.5f;
 
-        float yBase = 0;
-        float y;
+        float timeElapsed = 0;
+        float yBase;
 
         while (true) {
 
-            yBase = 0;
-            y = transform.position.y;
+            timeElapsed = 0;
+            yBase = transform.position.y;
 
-            while (yBase < _risingTime) {
-                yBase += Time.deltaTime;
+            while (timeElapsed < legTime) {
+                timeElapsed += Time.deltaTime;
 
-                transform.SetY(_animationCurve.Evaluate(yBase / _risingTime) * distance * multiplyer + y);
+                transform.SetY(_animationCurve.Evaluate(timeElapsed / legTime) * distance * multiplier + yBase);
                 yield return new WaitForEndOfFrame();
             }
 
-            multiplyer *= -1;
+            multiplier *= -1;
         }
     }
 

@@ -58,8 +58,8 @@ public class SurfNazi : Enemy {
 
     IEnumerator Carve() {
 
-        float _timeElapsed;
-        float _carveTime;
+        float timeElapsed;
+        float carveTime;
 
         float startRotation;
         float endRotation;
@@ -68,19 +68,19 @@ public class SurfNazi : Enemy {
 
             yield return new WaitForSeconds(2f);
 
-            _timeElapsed = 0;
-            _carveTime = .5f;
+            timeElapsed = 0;
+            carveTime = .5f;
 
             startRotation = _currentRotation;
             // It always turns to the opposite limit. A rotation of exactly 0 turns to
             // _maxRotation.
             endRotation = (_currentRotation) > 0 ? _minRotation : _maxRotation;
 
-            while (_timeElapsed < _carveTime) {
+            while (timeElapsed < carveTime) {
 
-                _timeElapsed += Time.deltaTime;
+                timeElapsed += Time.deltaTime;
 
-                _currentRotation = Mathf.Lerp(startRotation, endRotation, _timeElapsed / _carveTime);
+                _currentRotation = Mathf.Lerp(startRotation, endRotation, timeElapsed / carveTime);
                 yield return new WaitForEndOfFrame();
             }
 

@@ -34,15 +34,15 @@ public class WinScreen : Singleton<WinScreen>
     IEnumerator ScrollText()
     {
 
-        float _timeElapsed = 0;
-        float _time = 15;
+        float timeElapsed = 0;
+        float scrollTime = 15;
 
-        while (_timeElapsed < _time)
+        while (timeElapsed < scrollTime)
         {
 
-            _timeElapsed += Time.deltaTime;
+            timeElapsed += Time.deltaTime;
 
-            _winText.transform.SetLocalY(Mathf.Lerp(_offScreenY, _stopY, _timeElapsed / _time));
+            _winText.transform.SetLocalY(Mathf.Lerp(_offScreenY, _stopY, timeElapsed / scrollTime));
             yield return new WaitForEndOfFrame();
         }
 
