@@ -128,7 +128,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(0, rotationAngle, countdown / openDuration));
+                transform.SetRotationY(Mathf.Lerp(0, rotationAngle, countdown / openDuration));
 
                 yield return new WaitForEndOfFrame();
             }
@@ -147,7 +147,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(rotationAngle, rotationAngle * -1, countdown / holdDuration));
+                transform.SetRotationY(Mathf.Lerp(rotationAngle, rotationAngle * -1, countdown / holdDuration));
 
                 yield return new WaitForEndOfFrame();
             }
@@ -163,7 +163,7 @@ public class Hitler : MonoBehaviour
             {
                 countdown += Time.deltaTime;
 
-                transform.setRotationY(Mathf.Lerp(rotationAngle * -1, 0, countdown / openDuration));
+                transform.SetRotationY(Mathf.Lerp(rotationAngle * -1, 0, countdown / openDuration));
 
                 yield return new WaitForEndOfFrame();
             }

@@ -97,7 +97,7 @@ public class Submarine : MonoBehaviour {
     void HandleCollision(Collider collider) {
 
         // Once dead, hits are ignored, so no more bullets are used up and the player is not hurt.
-        if (isDead())
+        if (IsDead())
             return;
 
         Bullet bullet = collider.GetComponent<Bullet>();
@@ -180,7 +180,7 @@ public class Submarine : MonoBehaviour {
         }
     }
 
-    public bool isDead() {
+    public bool IsDead() {
         return _isDead;
     }
 }

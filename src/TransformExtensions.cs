@@ -22,7 +22,7 @@ public static class TransformExtensions
     /// <summary>
     /// Yaw in degrees.
     /// </summary>
-    public static void setRotationY(this Transform transform, float y)
+    public static void SetRotationY(this Transform transform, float y)
     {
         var angles = transform.localEulerAngles;
         angles.y = y;

@@ -166,7 +166,7 @@ public class GameTests : IDisposable
         Shoot(submarine.transform.position);
         Run(0.1f);
         var deathSound = submarine.GetComponent<AudioSource>();
-        Assert.True(submarine.isDead() && deathSound.isPlaying && deathSound.clip != null);
+        Assert.True(submarine.IsDead() && deathSound.isPlaying && deathSound.clip != null);
         Assert.Equal("100", Scene.ScoreText.text);
         Assert.Equal(1, Count("Explosion(Clone)"));
         Run(2.8f);
