@@ -31,7 +31,7 @@ public class Gun : MonoBehaviour
 	{
         _aimPlaneObject = AimPlane.Instance.gameObject;
         _aimPlane = _aimPlaneObject.GetComponent<AimPlane>();
-        _aimPoint = _aimPlane.GetComponent<AimPlane>().aimPoint;
+        _aimPoint = _aimPlane.aimPoint;
         _audioSource = GetComponent<AudioSource>();
 
         if (_audioSource == null)

@@ -112,7 +112,7 @@ public class WaveMachine : MonoBehaviour {
     public void ResetWave(GameObject waveToReset)
     {
         // The integer Range leaves out its upper bound, so x is offset by -40 to 39.
-        waveToReset.transform.position = spawnPoint.position + new Vector3((float)Random.Range(-40, 40), 0, 0);
+        waveToReset.transform.position = spawnPoint.position + new Vector3(Random.Range(-40, 40), 0, 0);
 
         BuildNewWave(waveToReset);
         
