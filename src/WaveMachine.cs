@@ -116,7 +116,7 @@ public class WaveMachine : MonoBehaviour {
 
         BuildNewWave(waveToReset);
         
-        // Getting childobjects wave and build new wave for them to.
+        // The child waves are built anew as well.
         // The lookup also returns the wave's own component, which is built above.
         var childObjects = waveToReset.GetComponentsInChildren<VectorGridForce>();
         for(int i = 0; i < childObjects.Length; i++)
